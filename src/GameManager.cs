@@ -46,6 +46,7 @@ public class GameManager : MonoBehaviour
         winner = string.Empty;
         scoreP1 = 0;
         scoreP2 = 0;
+        playMade = 0;
         camPos = new Vector3(Camera.main.transform.position.x,
         	Camera.main.transform.position.y,
         	Camera.main.transform.position.z);
@@ -224,8 +225,8 @@ public class GameManager : MonoBehaviour
     			}
     		}
     	}
-    	for (int i = 1; i < Board.width; i++) {
-    		for (int j = 1; j < Board.height; j++) {
+    	for (int i = 0; i < Board.width; i++) {
+    		for (int j = 0; j < Board.height; j++) {
     			Tile board = Board.boardTiles[i, j].GetComponent<Tile>();
     			board.moveable = false;
     			board.canMove = false;
