@@ -63,7 +63,7 @@ public class RulesValidatorAI : MonoBehaviour {
 				if (!king && dx != forward) {
 					continue;
 				}
-				for (int x = piece.x + dx, y = piece.y + dy; IsEmpty(x, y, piece); x += dx, y += dy) {
+				for (int x = piece.x + dx, y = piece.y + dy; IsEmpty(x, y); x += dx, y += dy) {
 					steps.Add(new List<RulesValidator.Point> { piece, new RulesValidator.Point(x, y) });
 					if (!king) {
 						break;
@@ -81,19 +81,19 @@ public class RulesValidatorAI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Follows every jump from the path's last square. Jumped pieces stay on the board until the
-	/// movement ends, so they block and are not jumped twice; a path ends where no jump is left.
+	/// Follows every jump from the path's last square. The moving piece and the pieces it jumps
+	/// stay on the board until the movement ends, so they block and none is jumped twice; a path
+	/// ends where no jump is left.
 	/// </summary>
 	private void Jump(List<RulesValidator.Point> path, List<RulesValidator.Point> taken, int side, List<List<RulesValidator.Point>> captures) {
-		RulesValidator.Point start = path[0];
 		RulesValidator.Point from = path[path.Count - 1];
-		bool king = IsKing(start);
+		bool king = IsKing(path[0]);
 		bool further = false;
 		for (int dx = -1; dx <= 1; dx += 2) {
 			for (int dy = -1; dy <= 1; dy += 2) {
 				int x = from.x + dx;
 				int y = from.y + dy;
-				while (king && IsEmpty(x, y, start)) {
+				while (king && IsEmpty(x, y)) {
 					x += dx;
 					y += dy;
 				}
@@ -101,7 +101,7 @@ public class RulesValidatorAI : MonoBehaviour {
 				if (!IsInside(x, y) || Side(board[x, y]) == side || Side(board[x, y]) == ComputerIA.EMPTY || taken.Contains(over)) {
 					continue;
 				}
-				for (x += dx, y += dy; IsEmpty(x, y, start); x += dx, y += dy) {
+				for (x += dx, y += dy; IsEmpty(x, y); x += dx, y += dy) {
 					further = true;
 					path.Add(new RulesValidator.Point(x, y));
 					taken.Add(over);
@@ -123,11 +123,8 @@ public class RulesValidatorAI : MonoBehaviour {
 		return board[piece.x, piece.y] == ComputerIA.WHITE_KING || board[piece.x, piece.y] == ComputerIA.BLACK_KING;
 	}
 
-	/// <summary>
-	/// The moving piece's own square counts as empty: it has left it.
-	/// </summary>
-	private bool IsEmpty(int x, int y, RulesValidator.Point mover) {
-		return IsInside(x, y) && (board[x, y] == ComputerIA.EMPTY || (x == mover.x && y == mover.y));
+	private bool IsEmpty(int x, int y) {
+		return IsInside(x, y) && board[x, y] == ComputerIA.EMPTY;
 	}
 
 	private bool IsInside(int x, int y) {

@@ -47,6 +47,7 @@ public class TileAnimationManager: MonoBehaviour
         }
         else if(tile.smokeOn == false)
         {
+            this.animator.SetBool("Damage", false);
             this.animator.SetBool("PinkSmoke", false);
             this.animator.SetBool("Smoke", false);
             this.animator.SetBool("Empty", true);

@@ -47,38 +47,50 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void ClicksOnUnmarkedPiecesAndSquaresChangeNothing()
+	public void SelectingAnotherPieceDropsTheMarksAndUnmarkedClicksChangeNothing()
 	{
-		StartGame("paty");
-		Run("click 2 2", "click 4 4", "click 0 0", "click 5 1", "wait 1");
-		Assert.Same(At(2, 2).gameObject, GameManager.selected);
-		Assert.NotNull(At(0, 0));
+		StartGame("punk");
+		Run("click 5 1");
+		Assert.True(Board.boardTiles[4, 0].GetComponent<Tile>().moveable);
+		Run("click 5 3", "click 4 0", "click 3 3", "click 7 1", "click 2 2", "wait 1");
+		Assert.Same(At(5, 3).gameObject, GameManager.selected);
+		Assert.False(Board.boardTiles[4, 0].GetComponent<Tile>().moveable);
+		Assert.True(Board.boardTiles[4, 4].GetComponent<Tile>().moveable);
 		Assert.NotNull(At(5, 1));
-		Assert.Equal(0, GameManager.turn);
-		Assert.False(At(2, 2).isMoving);
+		Assert.NotNull(At(2, 2));
+		Assert.Equal(1, GameManager.turn);
+		Assert.False(At(5, 3).isMoving);
 	}
 
 	[Fact]
-	public void CaptureChainTakesEachJumpedPieceScoresAndPassesTheTurn()
+	public void CapturesTakeTheJumpedPiecesScoreForTheirSideAndPassTheTurn()
 	{
 		StartGame("paty", true);
-		Position(0, (2, 2, true, false), (3, 3, false, false), (5, 5, false, false), (7, 1, false, false));
+		Position(0, (2, 2, true, false), (6, 4, true, false), (3, 3, false, false), (5, 5, false, false),
+			(7, 3, false, false), (7, 7, false, false));
 		Tile piece = At(2, 2);
 		GameObject first = At(3, 3).gameObject;
 		Run("click 2 2");
 		Assert.True(Board.boardTiles[6, 6].GetComponent<Tile>().moveable);
 		Assert.False(Board.boardTiles[4, 4].GetComponent<Tile>().moveable);
 
+		// A chain of two jumps, then punk takes the piece back onto a square hurt before, and a
+		// paty man takes it there, backward.
 		Run("click 6 6", "wait 6");
 		Assert.Same(piece, At(6, 6));
 		Assert.Null(At(3, 3));
 		Assert.Null(At(5, 5));
 		Assert.True(first == null);
-		Assert.Equal(2, GameManager.scoreP1);
-		Assert.Equal("02", TextOf("score_p1"));
 		Assert.Equal(GameManager.camPos, Camera.main.transform.position);
 		Assert.Contains("sound player2 punkDamage", Printed);
-		Assert.False(piece.isCelebrating);
+		Assert.Equal(1, GameManager.turn);
+		Run("click 7 7", "click 5 5", "wait 6", "click 6 4", "click 4 6", "wait 6");
+		Assert.Null(At(5, 5));
+		Assert.NotNull(At(4, 6));
+		Assert.False(Board.boardTiles[5, 5].GetComponent<TileAnimationManager>().hurtAnimation);
+		Assert.Equal(3, GameManager.scoreP1);
+		Assert.Equal(1, GameManager.scoreP2);
+		Assert.Equal("03", TextOf("score_p1"));
 		Assert.Equal(1, GameManager.turn);
 	}
 

@@ -74,6 +74,18 @@ public class RulesTests
 			"........",
 			"........" };
 		Assert.Equal(new[] { "2,2 4,4 6,6" }, Moves(Rules(ComputerIA.WHITE, chain), 2, 2));
+
+		// Around a circle of pieces the mover's own square stays taken, so no jump lands back on it.
+		string[] circle = {
+			"........",
+			"........",
+			"........",
+			"....w...",
+			"...b.b..",
+			"........",
+			"...b.b..",
+			"........" };
+		Assert.Equal(new[] { "4,4 2,2 0,4 2,6", "4,4 2,6 0,4 2,2" }, Moves(Rules(ComputerIA.WHITE, circle), 4, 4));
 	}
 
 	[Fact]
