@@ -55,7 +55,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>OnMouseDown goes to the topmost active object whose collider holds the point.</summary>
-		public static bool Click(Vector2 point)
+		public static void Click(Vector2 point)
 		{
 			GameObject top = null;
 			int topOrder = int.MinValue;
@@ -69,9 +69,7 @@ namespace UnityEngine
 					topOrder = order;
 				}
 			}
-			if (top == null) return false;
-			top.Send("OnMouseDown");
-			return true;
+			if (top != null) top.Send("OnMouseDown");
 		}
 
 		public static void Wait(float seconds)
