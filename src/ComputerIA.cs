@@ -136,9 +136,8 @@ public class ComputerIA : MonoBehaviour {
     }
 
     private bool makedDama(int player, RulesValidator.Point destiny) {
-        // Goes by GameManager.turn, not the player argument, so deeper search plies use the real
-        // game's turn.
-        return (GameManager.turn == 0 && destiny.y == 0) || (GameManager.turn == 1 && destiny.y == 7);
+        // A man of the moving player is crowned on its far line: WHITE on line 7, BLACK on line 0.
+        return (player == WHITE && destiny.x == 7) || (player == BLACK && destiny.x == 0);
     }
 
     public int opponent(int player) {

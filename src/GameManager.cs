@@ -301,6 +301,10 @@ public class GameManager : MonoBehaviour
 		// The game ends when the mover has no piece to move or when playMade reaches 20.
 		if (coordsArray.Count <= 0 || playMade == 20) {
 			LookForWinner();
+			// A side that cannot move loses, even with pieces left.
+			if (coordsArray.Count <= 0) {
+				winner = (turn == 0) ? player2.GetComponent<Tile>().pTag : player1.GetComponent<Tile>().pTag;
+			}
 			SceneManager.LoadScene("end_game");
 		} else {
 			if (MainMenu.versusIA) {

@@ -282,6 +282,7 @@ public class MainMenu : MonoBehaviour
 			m_Background.Stop();
 			m_Background.PlayOneShot(startGameClick, 1f);
 			StartCoroutine(Versus(2.0f));
+			canStartGame = false;
 		}
 	}
 	
