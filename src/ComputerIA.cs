@@ -44,8 +44,8 @@ public class ComputerIA : MonoBehaviour {
     /// </summary>
     public float evaluate(int[,] board) {
         float total = 0.0f;
-        for (int y = 0; y < 8; y++) {
-            for (int x = 0; x < 8; x++) {
+        for (int y = 0; y < Board.width; y++) {
+            for (int x = 0; x < Board.height; x++) {
                 switch (board[y, x]) {
                     case WHITE:
                         total -= CHECKER;
@@ -171,7 +171,7 @@ public class ComputerIA : MonoBehaviour {
         float best;
         List<RulesValidator.Point> bestMovement = new List<RulesValidator.Point>();
         List<List<RulesValidator.Point>> validMovements = new List<List<RulesValidator.Point>>();
-        int[,] tmpBoard = new int[8, 8];
+        int[,] tmpBoard = new int[Board.width, Board.height];
 
         if (depth == maxDepth) {
             best = evaluate(board);
@@ -237,9 +237,9 @@ public class ComputerIA : MonoBehaviour {
     }
 
     private int[,] copyArray(int[,] arr) {
-        int[,] c = new int[8, 8];
-        for (int i = 0; i < 8; i++) {
-            for (int j = 0; j < 8; j++) {
+        int[,] c = new int[Board.width, Board.height];
+        for (int i = 0; i < Board.width; i++) {
+            for (int j = 0; j < Board.height; j++) {
                 c[i, j] = arr[i, j];
             }
         }

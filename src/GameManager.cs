@@ -259,7 +259,7 @@ public class GameManager : MonoBehaviour
     }
 
     public void MakeBoard() {
-    	Board.boardIA = new int[8, 8];
+    	Board.boardIA = new int[Board.width, Board.height];
     	for (int i = 0; i < Board.width; i++) {
     		for (int j = 0; j < Board.height; j++) {
     			if (Board.tiles[j, i] == null) {
@@ -312,9 +312,9 @@ public class GameManager : MonoBehaviour
 					ClearMarks();
 					ComputerIA ai = GetComponent<ComputerIA>();
 					// The search gets a copy, so its trial moves do not touch boardIA.
-					int[,] tmpBoard = new int[8, 8];
-					for (int j = 0; j < 8; j++) {
-						for (int k = 0; k < 8; k++) {
+					int[,] tmpBoard = new int[Board.width, Board.height];
+					for (int j = 0; j < Board.width; j++) {
+						for (int k = 0; k < Board.height; k++) {
 							tmpBoard[j, k] = Board.boardIA[j, k];
 						}
 					}

@@ -84,8 +84,8 @@ public class MainMenu : MonoBehaviour
 	void Awake()
 	{
 		// Statics outlive scene loads, so the values other scenes read are reset each time the
-		// menu scene wakes. 2 matches the default EASY.
-		difficultyLevel = 2;
+		// menu scene wakes.
+		difficultyLevel = EASY;
 		changeMenu = false;
 		twoPlayers = false;
 		canStartGame = false;
