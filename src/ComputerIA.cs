@@ -198,8 +198,7 @@ public class ComputerIA : MonoBehaviour {
             for (int i = 0; i < validMovements.Count; i++) {
                 tmpBoard = copyArray(board);
                 execMovement(tmpBoard, validMovements[i], player);
-                List<RulesValidator.Point> movementNull = new List<RulesValidator.Point>();
-                score = recursiveMiniMax(tmpBoard, depth + 1, maxDepth, movementNull, opponent(player), whiteBest, blackBest);
+                score = recursiveMiniMax(tmpBoard, depth + 1, maxDepth, new List<RulesValidator.Point>(), opponent(player), whiteBest, blackBest);
                 // Ties use >= and <=, so among equal scores the last one wins.
                 if (player == BLACK && score >= best) {
                     bestMovement = validMovements[i];

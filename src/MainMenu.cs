@@ -412,14 +412,12 @@ public class MainMenu : MonoBehaviour
 
 	public void UpdateImage(GameObject pos, Sprite spr, GameObject selectImg)
 	{
-		GameObject imgObj = selectImg;
-
-		imgObj.SetActive(true);
-		imgObj.GetComponent<Image>().sprite = spr;
+		selectImg.SetActive(true);
+		selectImg.GetComponent<Image>().sprite = spr;
 		// The image is sized to the sprite's own pixel rect so it shows at native size. Only x and
 		// y of pos are copied.
-		imgObj.GetComponent<RectTransform>().sizeDelta = new Vector2(spr.rect.width, spr.rect.height);
-		imgObj.transform.position = new Vector2(pos.transform.position.x, pos.transform.position.y);
+		selectImg.GetComponent<RectTransform>().sizeDelta = new Vector2(spr.rect.width, spr.rect.height);
+		selectImg.transform.position = new Vector2(pos.transform.position.x, pos.transform.position.y);
 	}
 
 	public void PickPlayer(string piece)

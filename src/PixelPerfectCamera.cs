@@ -15,9 +15,9 @@ public class PixelPerfectCamera : MonoBehaviour
         {
             // The view always ends up half the native height tall; for example, native height 180
             // on a 1080 screen gives scale 6 and orthographicSize 90.
-            scale = ((float)Screen.height / nativeResolution.y);
+            scale = Screen.height / nativeResolution.y;
             pixelsToUnits *= scale;
-            cam.orthographicSize = (((float)Screen.height / 2.0f) / pixelsToUnits);
+            cam.orthographicSize = (Screen.height / 2.0f) / pixelsToUnits;
         }
     }
 }
